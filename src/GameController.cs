@@ -89,6 +89,11 @@ public class GameController : MonoBehaviour
 
     void HandleNewUpdate()
     {
+        if(!ObscuredPrefs.GetBool(Prefs.UpdatePopupSeen))
+        {
+            newUpdatePopup.SetActive(true);
+            ObscuredPrefs.SetBool(Prefs.UpdatePopupSeen, true);
+        }
     }
 
     void SelectSantaBall()

@@ -40,6 +40,7 @@ public class NotificationsController : MonoBehaviour
 
     public void SendAllNotifications()
     {
+        Send6hNotification();
     }
 
     /// <summary>

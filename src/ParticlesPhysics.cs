@@ -44,7 +44,7 @@ public class ParticlesPhysics : MonoBehaviour
 
     public void Pause()
     {
-        foreach(GameObject go in partPool.freeObjects)
+        foreach(GameObject go in partPool.activeObjects)
         {
             go.GetComponent<Rigidbody2D>().isKinematic = true;
         }

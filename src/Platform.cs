@@ -39,6 +39,7 @@ public class Platform : MonoBehaviour {
 	}
 
 	public void RotateBy (float degrees) {
+		transform.Rotate(new Vector3(0,0,degrees));
 	}
 
 	public void BumpDown () {

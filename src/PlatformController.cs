@@ -34,6 +34,7 @@ public class PlatformController : MonoBehaviour {
 	}
 
 	public void SetPlatformPrefab (GameObject prefab) {
+		platformA = prefab;
 	}
 
 	public void SpawnPlatform (Vector2 position) { 
