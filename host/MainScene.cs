@@ -74,9 +74,11 @@ public static class MainScene
         main.shopBlink = shop.gameObject.AddComponent<BlinkingButton>();
         main.shopBlink.blinkColor = Color.yellow;
         main.replayKitButton = MakeButton("Replay Kit", main.transform, main.ButtonReplayKit).gameObject;
+        Button noAds = MakeButton("No Ads", main.transform, main.NoAds);
+        Label("No Ads Price", noAds.transform, "").gameObject.AddComponent<GetIAPBallPrice>();
         main.buttons = new List<Button> { shop, MakeButton("Settings", main.transform, main.GoToSettings),
             MakeButton("Leaderboards", main.transform, main.Leaderboards), MakeButton("Achievements", main.transform, main.Trophy),
-            MakeButton("Rate", main.transform, main.Rate), MakeButton("No Ads", main.transform, main.NoAds),
+            MakeButton("Rate", main.transform, main.Rate), noAds,
             MakeButton("More Games", main.transform, main.MoreGames), MakeButton("Share", main.transform, main.ShareIOS),
             MakeButton("+1000", main.transform, main.AddDiamonds), MakeButton("Reset", main.transform, main.DebugReset) };
 
@@ -117,8 +119,8 @@ public static class MainScene
         var shopPanel = Panel<GUI_Shop>(canvas, "Shop");
         shopPanel.balls = balls;
         shopPanel.trailColors = Enumerable.Range(0, BallCount).Select(i => new Color(i % 3 / 2f, i % 5 / 4f, i % 7 / 6f)).ToList();
-        // Ball 0 is free, the paid ball has no diamond price, and the Christmas ball costs 1000.
-        shopPanel.prices = Enumerable.Range(0, BallCount).Select(i => i == 0 || i == PaidBall ? 0 : i == 61 ? 1000 : 100 * (1 + i / 10)).ToArray();
+        // Ball 0 is free; the paid ball and the Christmas ball carry 1000, the price the shop's blink leaves out.
+        shopPanel.prices = Enumerable.Range(0, BallCount).Select(i => i == 0 ? 0 : i >= PaidBall ? 1000 : 100 * (1 + i / 10)).ToArray();
         var scroll = Make("Scroll", shopPanel.transform, typeof(ScrollRect), typeof(ScrollRectEnsureVisible)).GetComponent<ScrollRect>();
         shopPanel.scroll = scroll;
         scroll.content = (RectTransform)Make("Content", scroll.transform).transform;

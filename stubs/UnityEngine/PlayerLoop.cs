@@ -22,9 +22,15 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit: the host stops.</summary>
         public static bool quitRequested;
 
-        /// <summary>A new launch: the old scene is gone, time starts again and prefs are read from dataPath.</summary>
+        /// <summary>A new launch: the old scene is unloaded, time starts again and prefs are read from dataPath.</summary>
         public static void Reset(string dataPath)
         {
+            foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList())
+            {
+                bool was = go.activeInHierarchy;
+                go.active = false;
+                HierarchyChanged(go, was);
+            }
             foreach (GameObject go in objects)
             {
                 go.destroyed = true;

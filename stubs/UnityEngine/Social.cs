@@ -46,15 +46,18 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args)
         {
             this.className = className;
-            Print("new " + className, args);
+            Print("new " + className + "(", args);
         }
 
-        void Print(string call, object[] args) =>
-            Console.WriteLine("AndroidJava: " + call + "(" + string.Join(", ", args.Select(a => a is AndroidJavaObject j ? j.className : a)) + ")");
+        AndroidJavaObject(string className) { this.className = className; }
 
+        static void Print(string call, object[] args) =>
+            Console.WriteLine("AndroidJava: " + call + string.Join(", ", args.Select(a => a is AndroidJavaObject j ? j.className : a)) + ")");
+
+        /// <summary>A call for an AndroidJavaObject returns one standing for the result; other calls return the default.</summary>
         T Result<T>(string call, object[] args)
         {
-            Print(className + "." + call, args);
+            Print(className + "." + call + "(", args);
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + call) : default;
         }
 
@@ -64,7 +67,11 @@ namespace UnityEngine
 
         public T CallStatic<T>(string methodName, params object[] args) => Result<T>(methodName, args);
 
-        public T GetStatic<T>(string fieldName) => Result<T>(fieldName, new object[0]);
+        public T GetStatic<T>(string fieldName)
+        {
+            Console.WriteLine("AndroidJava: " + className + "." + fieldName);
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + fieldName) : default;
+        }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
