@@ -65,6 +65,7 @@ public class JobTests
         Assert.Contains("New Best: NEW BEST!", screen);
         Assert.Contains("Bonus Text: BONUS! +" + score, screen);
         Assert.Contains("Particle(Clone)", screen);
+        Assert.True(g.WaitUntil(() => Game.Find<ParticlesPhysics>().partPool.activeObjects.All(p => p.GetComponent<Rigidbody2D>().isKinematic), 1));
         Assert.Equal(score, Prefs.GetInt(Prefs.Diamonds));
         Assert.Equal(1, Prefs.GetInt(Prefs.GamesPlayed));
         Color background = Game.Find<GUI_Game>().currentLevel.GetComponent<Level>().background.color;
