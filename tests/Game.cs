@@ -85,6 +85,14 @@ public sealed class Game : IDisposable
             Wait(0.3f);
     }
 
+    /// <summary>Has the game's own countdown fetch an interstitial that is not loaded yet, with none due.</summary>
+    public void LoadInterstitial()
+    {
+        Prefs.SetInt(Prefs.GamesToVideo, 5);
+        Prefs.SetInt(Prefs.GamesToInterstitial, 10);
+        AdsController.instance.HandleInterstitial();
+    }
+
     /// <summary>Runs the host program itself, as a player at a terminal would, with these lines as input.</summary>
     public string RunHost(params string[] lines)
     {

@@ -152,9 +152,7 @@ public class JobTests
     public void Ads_AnInterstitialShowsAtGameOverWhenDue_AndTheBannerShowsAndHides()
     {
         using var g = new Game();
-        Prefs.SetInt(Prefs.GamesToVideo, 5);
-        Prefs.SetInt(Prefs.GamesToInterstitial, 10);
-        AdsController.instance.HandleInterstitial();
+        g.LoadInterstitial();
         Prefs.SetInt(Prefs.GamesToInterstitial, 1);
         g.PlayRound(1);
         Assert.True(g.WaitUntil(() => GUIs.instance.isActiveGUI("Game Over"), 15));

@@ -103,9 +103,7 @@ public class RuleTests
     public void AnAdShowing_LeavesAVolumeBelowFullAsItWas_AndUnpauses()
     {
         using var g = new Game();
-        Prefs.SetInt(Prefs.GamesToVideo, 5);
-        Prefs.SetInt(Prefs.GamesToInterstitial, 10);
-        AdsController.instance.HandleInterstitial();
+        g.LoadInterstitial();
         AudioListener.volume = 0.5f;
         AdsHeyzap.instance.ShowInterstitial();
         Assert.False(ObscuredPrefs.GetBool("wasSoundEnabled"));
@@ -217,21 +215,21 @@ public class RuleTests
     public void BackButton_ClosesOnlyTheFirstOpenScreenInOrder_AndShowsAToastWhereNothingCloses()
     {
         using var g = new Game();
-        GUIs.instance.SetActiveGUI("Shop", true, GUIs.Transition.Cut);
-        GUIs.instance.SetActiveGUI("Settings", true, GUIs.Transition.Cut);
-        g.Player.Key("escape");
-        Assert.False(GUIs.instance.isActiveGUI("Settings"));
-        Assert.True(GUIs.instance.isActiveGUI("Shop"));
-        g.Player.Key("escape");
-        Assert.False(GUIs.instance.isActiveGUI("Shop"));
-        GUIs.instance.SetActiveGUI("Game Over", true, GUIs.Transition.Cut);
-        GUIs.instance.SetActiveGUI("Rate", true, GUIs.Transition.Cut);
-        g.Player.Key("escape");
-        Assert.False(GUIs.instance.isActiveGUI("Game Over"));
-        Assert.True(GUIs.instance.isActiveGUI("Rate"));
-        g.Player.Key("escape");
-        Assert.False(GUIs.instance.isActiveGUI("Rate"));
-        Assert.True(GUIs.instance.isActiveGUI("Main"));
+        void Open(string panel) => GUIs.instance.SetActiveGUI(panel, true, GUIs.Transition.Cut);
+        void BackCloses(string closed, string stillOpen)
+        {
+            g.Player.Key("escape");
+            Assert.False(GUIs.instance.isActiveGUI(closed));
+            Assert.True(GUIs.instance.isActiveGUI(stillOpen));
+        }
+        Open("Shop");
+        Open("Settings");
+        BackCloses("Settings", "Shop");
+        BackCloses("Shop", "Main");
+        Open("Game Over");
+        Open("Rate");
+        BackCloses("Game Over", "Rate");
+        BackCloses("Rate", "Main");
         StartRound(g);
         g.Player.Key("escape");
         Assert.Contains("Toast: Back button is not available on this screen", g.Output);
