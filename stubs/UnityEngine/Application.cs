@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: Debug, Application, PlayerPrefs (a file), Resources, Time and attributes.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -84,18 +83,11 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => Values[key] = "i:" + value;
 
-        public static float GetFloat(string key, float defaultValue = 0) =>
-            Get(key, 'f') is string v ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-
-        public static void SetFloat(string key, float value) => Values[key] = "f:" + value.ToString(CultureInfo.InvariantCulture);
-
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
 
         public static void SetString(string key, string value) => Values[key] = "s:" + value;
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
-
-        public static void DeleteKey(string key) => Values.Remove(key);
 
         public static void DeleteAll() => Values.Clear();
 

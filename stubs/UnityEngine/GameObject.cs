@@ -83,7 +83,7 @@ namespace UnityEngine
 
         public override string name { get => go.name; set => go.name = value; }
 
-        public string tag { get => go.tag; set => go.tag = value; }
+        public string tag => go.tag;
 
         public T GetComponent<T>() => go.GetComponent<T>();
     }

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { Escape, Space }
+    public enum KeyCode { Escape }
 
     public struct Touch
     {

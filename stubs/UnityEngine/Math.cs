@@ -85,7 +85,6 @@ namespace UnityEngine
     {
         public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI;
         public static float Sqrt(float f) => MathF.Sqrt(f);
-        public static float Abs(float f) => Math.Abs(f);
         public static float Clamp(float value, float min, float max) => Math.Max(min, Math.Min(max, value));
         public static float Clamp01(float value) => Clamp(value, 0, 1);
         public static int FloorToInt(float f) => (int)Math.Floor(f);

@@ -16,7 +16,6 @@ namespace UnityEngine
     /// <summary>An orthographic camera: screen pixels map onto 2 × orthographicSize world units of height.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
 
         public static Camera main => PlayerLoop.Find<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
@@ -91,11 +90,11 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Bounds bounds { get; private set; }
 
+        /// <summary>A sprite of the texture's rect, centred; its size in world units is the rect's over pixelsPerUnit.</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100) =>
-            new Sprite { texture = texture, bounds = new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit)) };
+            new Sprite { bounds = new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit)) };
     }
 
     public class Texture2D : Object
