@@ -256,7 +256,8 @@ public static class MainScene
             Resources.Register("Levels/" + Theme + "/" + asset.name, asset);
 
         // The debug console: the log with FPS, dragged by touch through ACHmultiTouch.
-        var console = Make("Debug Console", scene, typeof(BoxCollider2D), typeof(TouchMover), typeof(fpsCounter)).AddComponent<LogACH>();
+        var console = Make("Debug Console", scene, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(TouchMover), typeof(fpsCounter)).AddComponent<LogACH>();
+        console.GetComponent<SpriteRenderer>().sprite = Blank("console", 3, 0.8f);
         console.transform.position = new Vector3(0, 4.4f);
         console.GetComponent<BoxCollider2D>().size = new Vector2(3, 0.8f);
         console.fps_counter = console.GetComponent<fpsCounter>();
