@@ -95,10 +95,16 @@ public class Player
         Frames(1);
     }
 
+    /// <summary>The last made active object of that name, or null.</summary>
+    public static GameObject Named(string name) => ActiveObjects().LastOrDefault(g => g.name == name);
+
+    static System.Collections.Generic.IEnumerable<GameObject> ActiveObjects() =>
+        UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject);
+
     /// <summary>SendMessage to the last made active object of that name, with an int, float or text argument.</summary>
     public bool Send(string name, string method, string arg)
     {
-        GameObject target = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).LastOrDefault(g => g.name == name);
+        GameObject target = Named(name);
         object value = int.TryParse(arg, out int i) ? i : float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : arg;
         bool found = target != null;
         target?.SendMessage(method, value);
@@ -110,7 +116,7 @@ public class Player
     public string Show()
     {
         var screen = new StringBuilder();
-        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject))
+        foreach (GameObject go in ActiveObjects())
         {
             if (go.GetComponent<Button>() is Button button)
                 screen.AppendLine("[" + go.name + "]" + (button.interactable ? "" : " (disabled)"));

@@ -51,9 +51,6 @@ public sealed class Game : IDisposable
 
     public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
-    public static GameObject Named(string name) =>
-        UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).LastOrDefault(g => g.name == name);
-
     /// <summary>Runs frames until the condition holds; false if it did not within the time.</summary>
     public bool WaitUntil(Func<bool> condition, float seconds = 10)
     {

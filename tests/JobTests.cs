@@ -288,9 +288,9 @@ public class JobTests
         audio.Play("dead");
         Assert.Equal(new[] { "bounce_3", "dead" }, audio.sourcePool.Where(s => s.isPlaying).Select(s => s.clip.name));
         g.Player.Send("Audio", "PlayBounce", null);
-        Assert.Equal("bounce_0", Game.Named("One shot audio").GetComponent<AudioSource>().clip.name);
+        Assert.Equal("bounce_0", Player.Named("One shot audio").GetComponent<AudioSource>().clip.name);
         g.Wait(0.6f);
-        Assert.Null(Game.Named("One shot audio"));
+        Assert.Null(Player.Named("One shot audio"));
     }
 
     [Fact]
@@ -343,7 +343,7 @@ public class JobTests
         audio.StopAllSources();
         g.Click("Settings");
         Assert.Contains(audio.sourcePool, s => s.isPlaying && s.clip.name == "button_click");
-        Assert.Equal("icon_google_Leaderboards", Game.Named("Leaderboards").GetComponent<Image>().sprite.name);
+        Assert.Equal("icon_google_Leaderboards", Player.Named("Leaderboards").GetComponent<Image>().sprite.name);
         g.Click("Close");
         Assert.Contains("No Ads Price: " + UnibillIntegration.removeAdsPrice, g.Show());
         g.Click("+1000");
@@ -364,7 +364,7 @@ public class JobTests
         middle.giftTimer.SetActive(true);
         g.Wait(0.1f);
         Assert.Matches("^0[56] [0-5][0-9]$", middle.giftTimerText.text);
-        Text colon = Game.Named("Colon").GetComponent<Text>();
+        Text colon = Player.Named("Colon").GetComponent<Text>();
         Assert.True(g.WaitUntil(() => !colon.enabled, 1.1f));
         Assert.True(g.WaitUntil(() => colon.enabled, 1.1f));
     }

@@ -4,16 +4,11 @@ using System;
 
 public static class Tapdaq
 {
-    static Action<string> available;
-
+    /// <summary>The loaded interstitial is reported once, to each subscriber as it subscribes; none is kept.</summary>
     public static event Action<string> hasInterstitialsAvailableForOrientation
     {
-        add
-        {
-            available += value;
-            value("0");
-        }
-        remove => available -= value;
+        add => value("0");
+        remove { }
     }
 
     public static event Action didCloseInterstitial;

@@ -1,6 +1,8 @@
 // Stand-ins for two UI extensions: RadialLayout (setting MaxAngle lays the active children out on an arc)
 // and ScrollRectEnsureVisible (CenterOnItem moves the scroll rect's content so the item is centred).
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,16 +17,11 @@ public class RadialLayout : MonoBehaviour
         set
         {
             maxAngle = value;
-            int count = 0;
-            for (int i = 0; i < transform.childCount; i++)
-                count += transform.GetChild(i).gameObject.activeSelf ? 1 : 0;
-            for (int i = 0, slot = 0; i < transform.childCount; i++)
+            List<Transform> shown = Enumerable.Range(0, transform.childCount).Select(transform.GetChild).Where(c => c.gameObject.activeSelf).ToList();
+            for (int i = 0; i < shown.Count; i++)
             {
-                Transform child = transform.GetChild(i);
-                if (!child.gameObject.activeSelf)
-                    continue;
-                float angle = (StartAngle + (count > 1 ? slot++ * maxAngle / (count - 1) : 0)) * Mathf.Deg2Rad;
-                child.localPosition = new Vector3(MathF.Cos(angle) * fDistance, MathF.Sin(angle) * fDistance, 0);
+                float angle = (StartAngle + (shown.Count > 1 ? i * maxAngle / (shown.Count - 1) : 0)) * Mathf.Deg2Rad;
+                shown[i].localPosition = new Vector3(MathF.Cos(angle) * fDistance, MathF.Sin(angle) * fDistance, 0);
             }
         }
     }

@@ -57,8 +57,8 @@ namespace UnityEngine
         /// <summary>Whether the next frame runs at least one fixed step.</summary>
         public static bool NextFrameSteps => fixedTime + Time.fixedDeltaTime <= time + FrameTime * Time.timeScale + 1e-9;
 
-        /// <summary>Runs one frame; returns how many fixed steps it ran.</summary>
-        public static int Frame()
+        /// <summary>Runs one frame.</summary>
+        public static void Frame()
         {
             Time.frameCount++;
             Time.deltaTime = FrameTime * Time.timeScale;
@@ -69,8 +69,7 @@ namespace UnityEngine
                     b.started = true;
                     Send(b, "Start");
                 }
-            int steps = 0;
-            for (; fixedTime + Time.fixedDeltaTime <= time + 1e-9; steps++)
+            while (fixedTime + Time.fixedDeltaTime <= time + 1e-9)
             {
                 fixedTime += Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
@@ -85,10 +84,7 @@ namespace UnityEngine
                     e.time += e.repeat;
                 else
                     invokes.Remove(e);
-                if (e.owner.destroyed)
-                    invokes.Remove(e);
-                else
-                    Send(e.owner, e.method);
+                Send(e.owner, e.method);
             }
             RunCoroutines(false);
             Broadcast("OnGUI");
@@ -100,7 +96,6 @@ namespace UnityEngine
             }
             Input.touches = new Touch[0];
             Input.keysDown.Clear();
-            return steps;
         }
 
         static List<MonoBehaviour> Snapshot() => behaviours.ToList();
