@@ -210,7 +210,7 @@ public static class MainScene
         burst.gameObject.SetActive(false);
 
         var spawner = Make("Ball Spawner", scene).AddComponent<BallSpawner>();
-        spawner.transform.position = new Vector3(1.2f, LogoBallY);
+        spawner.transform.position = new Vector3(0.6f, LogoBallY);
         spawner.ballPrefab = MakeBall("Ball", Make("Balls", scene).transform, balls[0]);
         spawner.ballPrefab.transform.position = new Vector3(0, LogoBallY);
         spawner.fxDamage = burst.GetComponent<ParticleSystem>();
@@ -341,6 +341,8 @@ public static class MainScene
     {
         GameObject go = Make(name, parent, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(TrailRenderer));
         go.GetComponent<CircleCollider2D>().radius = 0.25f;
+        // Mass 3 keeps the opening's fixed pushes within the platforms' reach.
+        go.GetComponent<Rigidbody2D>().mass = 3;
         var ball = go.AddComponent<Ball>();
         ball.rigidbody2d = go.GetComponent<Rigidbody2D>();
         ball.spriteRenderer = go.GetComponent<SpriteRenderer>();

@@ -54,6 +54,32 @@ public class RuleTests
     }
 
     [Fact]
+    public void Opening_LeavesTheLogoBallAndASpawnedBallWithinReach_SoTheirFourthPlatformsStopTheSidewaysDrift()
+    {
+        using var g = new Game();
+        Prefs.SetBool(Prefs.TutorialPassed, true);
+        g.Relaunch(); // the logo ball is no tutorial ball
+        Game.Find<BallSpawner>().totalBalls = 2; // the logo ball and one from the spawner
+        List<GameObject> balls = Game.Find<BallSpawner>().ballsPool.activeObjects;
+        g.Click("Play");
+        Ball ball = null;
+        while (balls.Count < 2 || balls.Any(b => b.GetComponent<Ball>().bounces < 4))
+        {
+            Assert.True(g.WaitUntil(() => (ball = balls.Select(b => b.GetComponent<Ball>()).FirstOrDefault(b => !b.rigidbody2d.isKinematic
+                && b.rigidbody2d.velocity.y < 0 && b.transform.position.y < MainScene.PlatformY + 1)) != null));
+            int bounces = ball.bounces;
+            Vector2 v = ball.rigidbody2d.velocity;
+            float hitX = ball.transform.position.x + v.x * (ball.transform.position.y - MainScene.PlatformY) / -v.y;
+            // From the fourth bounce on, a push of 120 for one 0.02 s step changes the sideways speed by
+            // 2.4 × offset / mass: the platform that stops the drift sits v.x × mass / 2.4 beside the ball.
+            g.TapAt(hitX + (bounces == 3 ? v.x * ball.rigidbody2d.mass / 2.4f : 0));
+            Assert.True(g.WaitUntil(() => ball.bounces > bounces, 1));
+        }
+        g.Wait(0.1f);
+        Assert.All(balls, b => Assert.InRange(b.GetComponent<Rigidbody2D>().velocity.x, -0.2f, 0.2f));
+    }
+
+    [Fact]
     public void Speed_StaysNormalUpToFiftyPoints_ThenRisesLinearly_AndGameOverResetsIt()
     {
         using var g = new Game();
