@@ -62,12 +62,15 @@ public sealed class Game : IDisposable
     /// <summary>Taps the screen pixel under a world x.</summary>
     public void TapAt(float worldX) => Player.Tap((worldX * Screen.height / Screen.width / 5 + 1) / 2 * Screen.width, 300);
 
+    /// <summary>The falling ball nearest the platform line once it is within one unit of it, else null.</summary>
+    public static Ball FallingBall() => UnityEngine.Object.FindObjectsOfType<Ball>().Where(b => !b.rigidbody2d.isKinematic && b.rigidbody2d.velocity.y < 0
+        && b.transform.position.y < MainScene.PlatformY + 1).OrderBy(b => b.transform.position.y).FirstOrDefault();
+
     /// <summary>Taps under the falling ball nearest the platform line, as soon as it is within one unit of it.</summary>
     public bool TapUnderFallingBall(float seconds = 5)
     {
         Ball ball = null;
-        if (!WaitUntil(() => (ball = UnityEngine.Object.FindObjectsOfType<Ball>().Where(b => !b.rigidbody2d.isKinematic && b.rigidbody2d.velocity.y < 0
-            && b.transform.position.y < MainScene.PlatformY + 1).OrderBy(b => b.transform.position.y).FirstOrDefault()) != null, seconds))
+        if (!WaitUntil(() => (ball = FallingBall()) != null, seconds))
             return false;
         TapAt(ball.transform.position.x);
         return true;

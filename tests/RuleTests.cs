@@ -65,8 +65,7 @@ public class RuleTests
         Ball ball = null;
         while (balls.Count < 2 || balls.Any(b => b.GetComponent<Ball>().bounces < 4))
         {
-            Assert.True(g.WaitUntil(() => (ball = balls.Select(b => b.GetComponent<Ball>()).FirstOrDefault(b => !b.rigidbody2d.isKinematic
-                && b.rigidbody2d.velocity.y < 0 && b.transform.position.y < MainScene.PlatformY + 1)) != null));
+            Assert.True(g.WaitUntil(() => (ball = Game.FallingBall()) != null));
             int bounces = ball.bounces;
             Vector2 v = ball.rigidbody2d.velocity;
             float hitX = ball.transform.position.x + v.x * (ball.transform.position.y - MainScene.PlatformY) / -v.y;
