@@ -70,11 +70,9 @@ public class Player
         Touch(TouchPhase.Ended, x2, y2, 0, 0);
     }
 
-    /// <summary>Each phase is held for one frame that runs a fixed step, since touches are read in FixedUpdate.</summary>
+    /// <summary>Each phase is held for one frame, as on a device.</summary>
     void Touch(TouchPhase phase, float x, float y, float dx, float dy)
     {
-        for (int i = 0; i < 10 && !PlayerLoop.NextFrameSteps; i++)
-            Frames(1);
         Input.touches = new[] { new UnityEngine.Touch { phase = phase, position = new Vector2(x, y), deltaPosition = new Vector2(dx, dy) } };
         Frames(1);
     }

@@ -48,8 +48,8 @@ public class ACHmultiTouch : MonoBehaviour
 	
 	void Awake()
 	{
-		// maxTouches must be set before Awake. Move and end index slots by fingerId, so any
-		// fingerId >= maxTouches would be out of range.
+		// maxTouches must be set before Awake. Slots are indexed by fingerId, so a finger whose
+		// fingerId is maxTouches or more gets no slot and is skipped.
 		touches= new ACHtouch[maxTouches]; // tyle moze byc maksymalnie  palcow
 		
 		for(int i=0; i<maxTouches; i++ )
@@ -169,10 +169,10 @@ public class ACHmultiTouch : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Touches are polled per physics step. Nothing runs until at least one receiver exists and
-	/// Camera.main is set.
+	/// Touches are polled once a frame, as Input holds each phase for one frame. Nothing runs until
+	/// at least one receiver exists and Camera.main is set.
 	/// </summary>
-	void FixedUpdate () {
+	void Update () {
 		
 
 		if(receivers.Count>0 && Camera.main!=null)
@@ -196,14 +196,14 @@ public class ACHmultiTouch : MonoBehaviour
 				for(int i = 0; i<touchs; i ++)
 				{
 					Touch t = Input.touches[i];
-					
+					if(t.fingerId>=maxTouches) continue; // no slot for this finger
 					
 
 					//START
 					if(t.phase == TouchPhase.Began  )
 					{
-						// Each receiver writes into the same slot i, so the last receiver's object
-						// is kept for drag, tap and up.
+						// Each receiver writes into the same finger's slot, so the last receiver's
+						// object is kept for drag, tap and up.
 						if(fullScreenTouch) // do multitouchs
 						{
 							foreach(GameObject item in receivers)
@@ -229,9 +229,8 @@ public class ACHmultiTouch : MonoBehaviour
 											
 											if(item.activeInHierarchy && h.transform.gameObject == item  )
 											{
-												// Down uses the loop index as the slot, while move
-												// and end use fingerId. A mismatch is logged because
-												// those slots would differ.
+												// Down, move and end all use the fingerId slot; a
+												// loop index that differs from it is only logged.
 												if( i!= t.fingerId)
 												{
 													Debug.LogError(i+", "+t.fingerId, gameObject);
@@ -244,7 +243,7 @@ public class ACHmultiTouch : MonoBehaviour
 										{
 											// Destroyed receivers are pruned from the list as they
 											// are met.
-											receivers.RemoveAt(k); // usuwa receiverow jak je znajdziemy jako zniszczone
+											receivers.RemoveAt(k--); // usuwa receiverow jak je znajdziemy jako zniszczone
 										}
 									
 									}	
@@ -269,15 +268,15 @@ public class ACHmultiTouch : MonoBehaviour
 											{
 												if(item.activeInHierarchy && h.transform.gameObject == item  )
 												{
-													touches[i].Modify( item ,Input.touches[i]); // ustawiamy ze dotknelismy ten obiekt w charakterystyczny touch				
+													touches[t.fingerId].Modify( item ,Input.touches[i]); // ustawiamy ze dotknelismy ten obiekt w charakterystyczny touch				
 													
-													Send( item , "OnTouchDown", touches[i]);
+													Send( item , "OnTouchDown", touches[t.fingerId]);
 													
 												}
 											
 											}else
 											{
-												receivers.RemoveAt(k); // usuwa receiverow jak je znajdziemy jako zniszczone
+												receivers.RemoveAt(k--); // usuwa receiverow jak je znajdziemy jako zniszczone
 											}
 										}	
 									}
@@ -338,9 +337,9 @@ public class ACHmultiTouch : MonoBehaviour
 	
 	void OnTouchDown( GameObject receiver, int j )
 	{
-		touches[j].Modify(  receiver ,Input.touches[j]);
+		touches[Input.touches[j].fingerId].Modify(  receiver ,Input.touches[j]);
 		
-		Send( receiver , "OnTouchDown", touches[j]);
+		Send( receiver , "OnTouchDown", touches[Input.touches[j].fingerId]);
 		
 	}
 	

@@ -54,9 +54,6 @@ namespace UnityEngine
             PlayerPrefs.Reload();
         }
 
-        /// <summary>Whether the next frame runs at least one fixed step.</summary>
-        public static bool NextFrameSteps => fixedTime + Time.fixedDeltaTime <= time + FrameTime * Time.timeScale + 1e-9;
-
         /// <summary>Runs one frame.</summary>
         public static void Frame()
         {
