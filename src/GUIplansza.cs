@@ -104,6 +104,7 @@ public class GUIplansza : MonoBehaviour
 	public void StopAllFades()
 	{
 		LeanTween.cancel(gameObject);
+		CancelInvoke("Disable");
 	}
 	
 	#region GUI methody/event funcs

@@ -77,8 +77,8 @@ public class GUIs : MonoBehaviour {
 									
 					}
 					
-					// Stops any running fade-out tween so it no longer drives alpha against the
-					// new transition.
+					// Stops any running fade-out, its tween and its pending Disable, so it no
+					// longer acts against the new transition.
 					guis[i].StopAllFades();
 					
 					if(effect==Transition.Fade) // w wariancie fade zawsze najpierw wylaczmy a potem wlaczamy
