@@ -278,6 +278,12 @@ public class RuleTests
         Assert.InRange(group.alpha, 0.3f, 0.7f);
         g.Wait(0.3f);
         Assert.False(GUIs.instance.isActiveGUI("Settings"));
+        GUIs.instance.SetActiveGUI("Settings", true, GUIs.Transition.Cut);
+        GUIs.instance.SetActiveGUI("Settings", false, GUIs.Transition.Fade, 0.5f);
+        g.Wait(0.25f);
+        GUIs.instance.SetActiveGUI("Settings", true, GUIs.Transition.Cut);
+        g.Wait(0.3f);
+        Assert.True(GUIs.instance.isActiveGUI("Settings"));
         GUIs.instance.TurnOffAll();
         Assert.False(GUIs.instance.isActiveGUI("Main"));
         Assert.Equal(0, GUIs.instance.Get("Main").GetComponent<CanvasGroup>().alpha);
@@ -318,7 +324,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void TouchRouting_GoesToTheTouchedReceiver_OrToTheListenerInstead_AndNowhereWhileLocked()
+    public void TouchRouting_GoesToTheTouchedReceiver_OnceAFrameAndByFinger_OrToTheListenerInstead_AndNowhereWhileLocked()
     {
         using var g = new Game();
         var touch = Game.Find<ACHmultiTouch>();
@@ -327,11 +333,27 @@ public class RuleTests
         Assert.Equal(new[] { "down", "tap", "up" }, console.messages);
         g.Player.Tap(360, 300);
         Assert.Equal(3, console.messages.Count);
+        void Fingers(params (int id, TouchPhase phase, float y)[] fingers)
+        {
+            Input.touches = fingers.Select(f => new Touch { fingerId = f.id, phase = f.phase, position = new Vector2(360, f.y) }).ToArray();
+            g.Player.Frames(1);
+        }
+        // Sped up as past 50 points, frames run two fixed steps; a finger listed after another keeps
+        // its own slot; a finger with no slot stops none of the others.
+        Time.timeScale = 2;
+        g.Player.Tap(360, 1203);
+        Time.timeScale = 1;
+        Fingers((1, TouchPhase.Stationary, 300), (0, TouchPhase.Began, 1203));
+        Fingers((1, TouchPhase.Stationary, 300), (0, TouchPhase.Ended, 1203));
+        Fingers((5, TouchPhase.Moved, 300), (0, TouchPhase.Began, 1203));
+        Fingers((0, TouchPhase.Ended, 1203));
+        Assert.Equal(Enumerable.Repeat(new[] { "down", "tap", "up" }, 4).SelectMany(m => m), console.messages);
+        console.messages.Clear();
         var listener = new GameObject("Listener").AddComponent<TouchRecorder>();
         touch.SetListener(listener.gameObject);
         g.Player.Drag(360, 1203, 300, 1150);
         Assert.Equal(new[] { "down", "drag", "up" }, listener.messages);
-        Assert.Equal(3, console.messages.Count);
+        Assert.Empty(console.messages);
         touch.Lock();
         g.Player.Tap(360, 1203);
         Assert.Equal(3, listener.messages.Count);
