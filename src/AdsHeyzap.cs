@@ -82,7 +82,10 @@ public class AdsHeyzap : MonoBehaviour {
 			}
 			if( adState.Equals("click") ) { //When the ad is clicked.
 			}
+			// A failed show may follow a show event, so audio and time are restored here too.
 			if( adState.Equals("failed") ) { //If the ad failed to show for some reason.
+				if (ObscuredPrefs.GetBool("wasSoundEnabled")) { AudioListener.volume = 1; }
+				Time.timeScale = 1;
 			}
 			if( adState.Equals("available") ) { //When the ad is available to be displayed. *
 			}

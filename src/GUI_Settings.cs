@@ -32,8 +32,9 @@ public class GUI_Settings : GUIplansza {
 
 	void OnEnable () {
 		CheckAudioSettings();
-		// Assumes ShowLogoBall has already run; a null logoBall throws here.
-		BallSpawner.instance.logoBall.SetActive(false);
+		// logoBall is null until ShowLogoBall has run.
+		if(BallSpawner.instance.logoBall != null)
+			BallSpawner.instance.logoBall.SetActive(false);
 		BallSpawner.instance.particlesPhysics.gameObject.SetActive(false);
 		CloudController.SaveProgress();
 		// Refreshes the login label every half second while the screen is open.

@@ -54,7 +54,7 @@ public class ScoreToDiamonds : MonoBehaviour {
 	}
 
 	private void AddDiamond () {
-		AudioController.instance.Play("diamond", 0.4f, 1+(1/(amount+1)));
+		AudioController.instance.Play("diamond", 0.4f, 1+(1f/(amount+1)));
 		diamondsText.text = (int.Parse (diamondsText.text) + 1).ToString ();
 	}
 }

@@ -48,6 +48,7 @@ public class ShareController : MonoBehaviour {
         screenshot.Apply();
 
         imgBytes = screenshot.EncodeToPNG();
+        Destroy(screenshot);
         // imgLength matches the PNG byte count.
         imgLength = (uint)imgBytes.Length;
         // To avoid overlap of image data
@@ -80,7 +81,7 @@ public class ShareController : MonoBehaviour {
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), textForSharing);
             intentObject.Call<AndroidJavaObject>("putExtra",intentClass.GetStatic<string>("EXTRA_SUBJECT"), "Double Juggle!!");
             //set the type of file 
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
             // The chooser must be started from Unity's current activity, which is fetched through
             // UnityPlayer.

@@ -23,6 +23,7 @@ public class SocialController : MonoBehaviour {
 		if (SocialController.instance != null)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		else
 		{
