@@ -43,7 +43,7 @@ public class GUI_GameOver : GUIplansza {
 		highscore.text = Prefs.GetInt("Highscore").ToString();
 
 		SocialController.GetInstance().UpdateAchievements();
-		SocialController.GetInstance().UpdateLeaderbaords();
+		SocialController.GetInstance().UpdateLeaderboards();
 
 		if(scoreGUIvalue > 0 ){
 			bonusDiamondsText.transform.parent.gameObject.SetActive(true);

@@ -30,10 +30,10 @@ public class Level : MonoBehaviour
         colorNr = colorNr.Increment(colors.Count - 1);
         backgroundColor = colors[colorNr];
         LeanTween.cancel(background.gameObject);
-        LeanTween.value(background.gameObject, updateValueExampleCallback, background.color, backgroundColor, 1);
+        LeanTween.value(background.gameObject, updateBackgroundColorCallback, background.color, backgroundColor, 1);
     }
 
-    void updateValueExampleCallback(Color val)
+    void updateBackgroundColorCallback(Color val)
     {
         background.color = new Color(val.r, val.g, val.b);
     }
@@ -59,12 +59,12 @@ public class Level : MonoBehaviour
             backgroundColor = colors[colorNr];
             // The running tween is cancelled first so the fast steps do not fight over the color.
             LeanTween.cancel(background.gameObject);
-            LeanTween.value(background.gameObject, updateValueExampleCallback, background.color, backgroundColor, .08f);
+            LeanTween.value(background.gameObject, updateBackgroundColorCallback, background.color, backgroundColor, .08f);
 
             yield return new WaitForSeconds(0.12f);
         }
 
         LeanTween.cancel(background.gameObject);
-        LeanTween.value(background.gameObject, updateValueExampleCallback, background.color, "f76161".HexToColor(), .08f);
+        LeanTween.value(background.gameObject, updateBackgroundColorCallback, background.color, "f76161".HexToColor(), .08f);
     }
 }

@@ -27,7 +27,7 @@ public static class Prefs
 	/// </summary>
 	public const string UpdatePopupSeen			= "UpdatePopupSeenXMAS";
 	public const string IAPBallPurchased		= "BoughtBall60";
-	public const string VisistedShopAfterUpdate = "VisistedShopAfterUpdateXMAS";
+	public const string VisitedShopAfterUpdate = "VisistedShopAfterUpdateXMAS";
 	public const string WasLastVideoGame 		= "WasLastVideoGame";
 
 	/// <summary>

@@ -58,7 +58,7 @@ public class SocialController : MonoBehaviour {
 			"Failed to sign in. Please check your network connection and try again", 1);
 	}
 
-	public void UpdateLeaderbaords () {
+	public void UpdateLeaderboards () {
 		if (Social.localUser.authenticated) {
 			Debug.Log ("Reporting scores to leaderboard");
 			if (Prefs.GetInt ("Highscore") > 0) {
