@@ -37,7 +37,7 @@ public class GUI_Shop : GUIplansza {
 		for(int i = 0; i < balls.Count; i++){
 			// Ball 60 is excluded from the grid, so the i == 60 branch below never runs.
 			if(i== 60) continue;
-			GameObject go = slotsPool.GetObject() as GameObject;
+			GameObject go = slotsPool.GetObject();
 			Slot s = go.GetComponent<Slot>();
 			s.image.sprite = balls[i];
 			s.price = prices[i];

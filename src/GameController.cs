@@ -43,8 +43,8 @@ public class GameController : MonoBehaviour
     public Sprite santaBallSprite;
 
     /// <summary>
-    /// Held as ObscuredInt so the score is not stored as a plain int in memory; reads cast it back
-    /// with (int).
+    /// Held as ObscuredInt so the score is not stored as a plain int in memory; it converts back to
+    /// int implicitly.
     /// </summary>
     private ObscuredInt score;
 
@@ -168,9 +168,9 @@ public class GameController : MonoBehaviour
     {
         // Speed rises linearly past 50 points: at score 275 the timescale is 1 + 225/450 = 1.5,
         // and at 500 it is 2.
-        if(((int)score) > 50)
+        if(score > 50)
         {
-            Time.timeScale = 1f + (((int)score - 50) / 450f);
+            Time.timeScale = 1f + ((score - 50) / 450f);
         }
         else
         {
@@ -381,7 +381,7 @@ public class GameController : MonoBehaviour
 
     public int GetScore()
     {
-        return (int)score;
+        return score;
     }
 
 

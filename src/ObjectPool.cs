@@ -26,14 +26,14 @@ public class ObjectPool  {
 		for(int i=0; i<ile; i++)
 		{			
 			
-			GameObject go = (GameObject) MonoBehaviour.Instantiate(wzor);
+			GameObject go = MonoBehaviour.Instantiate(wzor);
 			freeObjects.Add(go);
 			// false keeps local values on reparenting. The world position is then copied from the
 			// template.
 			go.transform.SetParent(wzor.transform.parent, false);
 			go.transform.position = wzor.transform.position;
 			go.transform.localScale = wzor.transform.localScale;				
-			go.gameObject.SetActive(false);
+			go.SetActive(false);
 			go.name = go.name+" "+i;
 						
 		}
@@ -53,13 +53,13 @@ public class ObjectPool  {
 		{
 			if(rozszerzalny)   // tyle ze jest mozliwosc rozszerzania puli
 			{
-				go = GameObject.Instantiate(wzor) as GameObject;
+				go = GameObject.Instantiate(wzor);
 				go.transform.parent = wzor.transform.parent;
 				go.transform.position = wzor.transform.position;
 				go.transform.localScale = wzor.transform.localScale;
 				activeObjects.Add(go);
 				go.SetActive(true);
-				Debug.LogWarning("Zabraklo Obiektow w ObjectPooling, dodalem nowy.", go.gameObject);
+				Debug.LogWarning("Zabraklo Obiektow w ObjectPooling, dodalem nowy.", go);
 			}else
 			{
 				Debug.LogWarning("Skonczyly się obiekty w ObjectPooling",wzor);
