@@ -61,12 +61,10 @@ public static class CloudController {
 		if(value > JCloudData.GetInt("GiftsOpened")){
 			JCloudData.SetInt("GiftsOpened", value);
 		}
-		bool value3 = Prefs.GetBool("AdsRemoved");
-		if(value3){
+		if(Prefs.GetBool("AdsRemoved")){
 			JCloudData.SetInt("AdsRemoved", 1);
 		}
-		bool value4 = Prefs.GetBool("likeForCoinsUsed");
-		if(value4){
+		if(Prefs.GetBool("likeForCoinsUsed")){
 			JCloudData.SetInt("likeForCoinsUsed", 1);
 		}
 
@@ -74,38 +72,34 @@ public static class CloudController {
 
 	static void LoadMisc(){
 		int value = Prefs.GetInt("GamesPlayed");
-		int value2 = JCloudData.GetInt("GamesPlayed");
+		int cloudValue = JCloudData.GetInt("GamesPlayed");
 		// Loading likewise keeps the larger of the local and cloud values, so progress is never
 		// lowered.
-		if( value2 > value){
-			Prefs.SetInt("GamesPlayed", value2);
+		if( cloudValue > value){
+			Prefs.SetInt("GamesPlayed", cloudValue);
 		}
 		value = Prefs.GetInt("Highscore");
-		value2 = JCloudData.GetInt("Highscore");
-		if(value2 > value){
-			Prefs.SetInt("Highscore", value2);
+		cloudValue = JCloudData.GetInt("Highscore");
+		if(cloudValue > value){
+			Prefs.SetInt("Highscore", cloudValue);
 		}
 
 		value = Prefs.GetInt("BallsUnlocked");
-		value2 = JCloudData.GetInt("BallsUnlocked");
-		if( value2 > value){
-			Prefs.SetInt("BallsUnlocked", value2);
+		cloudValue = JCloudData.GetInt("BallsUnlocked");
+		if( cloudValue > value){
+			Prefs.SetInt("BallsUnlocked", cloudValue);
 		}
 		value = Prefs.GetInt("GiftsOpened");
-		value2 = JCloudData.GetInt("GiftsOpened");
-		if( value2 > value){
-			Prefs.SetInt("GiftsOpened", value2);
+		cloudValue = JCloudData.GetInt("GiftsOpened");
+		if( cloudValue > value){
+			Prefs.SetInt("GiftsOpened", cloudValue);
 		}
-		bool value3 = Prefs.GetBool("AdsRemoved");
-		int value4 = JCloudData.GetInt("AdsRemoved");
 		// Flags can only be switched on from the cloud, never off.
-		if(value4 == 1 ){ 
+		if(JCloudData.GetInt("AdsRemoved") == 1 ){ 
 			Prefs.SetBool("AdsRemoved",true);
 		}
 
-		value3 = Prefs.GetBool("likeForCoinsUsed");
-		value4 = JCloudData.GetInt("likeForCoinsUsed");
-		if(value4 == 1 ){ 
+		if(JCloudData.GetInt("likeForCoinsUsed") == 1 ){ 
 			Prefs.SetBool("likeForCoinsUsed",true);
 		}
 		

@@ -99,8 +99,7 @@ public class GUI_Shop : GUIplansza {
 
 	[ContextMenu("Sort Sprites by Name")]
 	void DoSortFrames(){
-		SpritesComparer sprCo = new SpritesComparer();
-		balls.Sort(sprCo);
+		balls.Sort(new SpritesComparer());
 	}
 
 	public class SpritesComparer : IComparer<Sprite>{

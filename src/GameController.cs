@@ -252,7 +252,7 @@ public class GameController : MonoBehaviour
     {
         score = 0;
         guiGame.scoreText.gameObject.SetActive(true);
-        guiGame.scoreText.text = string.Empty + 0;
+        guiGame.scoreText.text = "0";
         diamondsCount = 0;
     }
 

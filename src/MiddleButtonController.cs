@@ -83,8 +83,7 @@ public class MiddleButtonController : MonoBehaviour
         if(timeToGift.TotalSeconds > 0)
         {
             // Only hours and minutes are shown, so days are dropped and seconds are truncated.
-            string temp = timeToGift.Hours.ToString("00") + " " + timeToGift.Minutes.ToString("00");
-            giftTimerText.text = temp;
+            giftTimerText.text = timeToGift.Hours.ToString("00") + " " + timeToGift.Minutes.ToString("00");
         }
         else
         {

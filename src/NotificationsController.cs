@@ -49,16 +49,12 @@ public class NotificationsController : MonoBehaviour
     /// </summary>
     public void SendGiftNotification(int minutes)
     {
-        string text1 = GetRandomNotificationText();
-        string text2 = string.Empty;
-        int time = minutes * 60;
-
         notification6h = new ELANNotification();
         notification6h.fullClassName = "com.unity3d.player.UnityPlayerActivity";
-        notification6h.message = text1;
+        notification6h.message = GetRandomNotificationText();
         notification6h.title = "Double Juggle!";
         notification6h.repetition = 0;
-        notification6h.delay = time;
+        notification6h.delay = minutes * 60;
         notification6h.useSound = true;
         notification6h.soundName = "bing";
         notification6h.useVibration = false;
@@ -68,16 +64,12 @@ public class NotificationsController : MonoBehaviour
 
     void SendTestNotification()
     {
-        string text1 = GetRandomNotificationText();
-        string text2 = GetRandomNotificationText();
-        int time = 60;
-
         testNotification = new ELANNotification();
         testNotification.fullClassName = "com.unity3d.player.UnityPlayerActivity";
-        testNotification.message = text1;
+        testNotification.message = GetRandomNotificationText();
         testNotification.title = "Double Juggle!";
         testNotification.repetition = 0;
-        testNotification.delay = time;
+        testNotification.delay = 60;
         testNotification.useSound = true;
         testNotification.soundName = "bing";
         testNotification.useVibration = false;
@@ -87,16 +79,12 @@ public class NotificationsController : MonoBehaviour
 
     void Send6hNotification()
     {
-        string text1 = GetRandomNotificationText();
-        string text2 = string.Empty;
-        int time = 6 * 60 * 60;
-
         notification6h = new ELANNotification();
         notification6h.fullClassName = "com.unity3d.player.UnityPlayerActivity";
-        notification6h.message = text1;
+        notification6h.message = GetRandomNotificationText();
         notification6h.title = "Double Juggle!";
         notification6h.repetition = 0;
-        notification6h.delay = time;
+        notification6h.delay = 6 * 60 * 60;
         notification6h.useSound = true;
         notification6h.soundName = "bing";
         notification6h.useVibration = false;
