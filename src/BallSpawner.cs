@@ -93,8 +93,8 @@ public class BallSpawner : MonoBehaviour {
 			tempBall.spriteRenderer.sprite = sprite;
 			tempBall.trailRenderer.material.color = GameController.instance.guiShop.trailColors[index];
 		}
-		foreach(GameObject g2 in ballsPool.activeObjects){
-			tempBall = g2.GetComponent<Ball>();
+		foreach(GameObject g in ballsPool.activeObjects){
+			tempBall = g.GetComponent<Ball>();
 			tempBall.spriteRenderer.sprite = sprite;
 			tempBall.trailRenderer.material.color = GameController.instance.guiShop.trailColors[index];
 		}
